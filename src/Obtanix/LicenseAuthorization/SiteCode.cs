@@ -36,6 +36,27 @@ namespace Obtanix.LicenseAuthorization
 		readonly char encryptionIdentifier;
 
 		/// <summary>
+		/// Reads a Site Code from its text form.
+		/// </summary>
+		/// <param name="siteCode">
+		/// The encryption identifier followed by the encoded identifier and its checksum.</param>
+		/// <exception cref="SiteCodeException"/>
+		[System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+		public SiteCode(string siteCode)
+		{
+			softwareIdentifier = new byte[SoftwareIdentifierLength];
+			encryptionIdentifier = siteCode[0];
+			byte[] ssCode = Encoding.Decode(siteCode.Substring(1));
+			if (!VerifySiteCode(ssCode))
+			{
+				throw new SiteCodeException(LicenseGuard.DecodeBase64Text("SQBuAGMAbwByAHIAZQBjAHQAIABzAGkAdABlACAAYwBvAGQAZQAgAGMAaABlAGMAawBzAHUAbQA="));
+			}
+			byte[] data = new byte[ssCode.Length - ChecksumLength];
+			CopyArray(ssCode, data, data.Length);
+			constructFromByteArray(data);
+		}
+
+		/// <summary>
 		/// Reads the hardware and software identifiers from a site code.
 		/// </summary>
 		/// <param name="ssCode">Site Code as a byte array.</param>
