@@ -31,7 +31,7 @@ namespace Obtanix.LicenseAuthorization
 		private const int DataLength = 10;
 		private const int ChecksumLength = 2;
 
-		object hardwareIdentifier;
+		HardwareIdentifier hardwareIdentifier;
 		readonly byte[] softwareIdentifier;
 		readonly char encryptionIdentifier;
 
@@ -129,7 +129,7 @@ namespace Obtanix.LicenseAuthorization
 			// The format byte leads, followed by the hardware identifier and then the software
 			// identifier, in the same order that constructFromByteArray reads them.
 			returnValue.Add(OutputFormat);
-			((HardwareIdentifier)hardwareIdentifier).AddTo(returnValue);
+			hardwareIdentifier.AddTo(returnValue);
 			returnValue.AddRange(softwareIdentifier);
 			return (byte[])ListToArray(returnValue);
 		}
@@ -156,7 +156,7 @@ namespace Obtanix.LicenseAuthorization
 			[System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 			get
 			{
-				return (HardwareIdentifier)hardwareIdentifier;
+				return hardwareIdentifier;
 			}
 		}
 
