@@ -131,7 +131,7 @@ namespace Obtanix.LicenseAuthorization
 			returnValue.Add(OutputFormat);
 			hardwareIdentifier.AddTo(returnValue);
 			returnValue.AddRange(softwareIdentifier);
-			return (byte[])ListToArray(returnValue);
+			return ListToArray(returnValue);
 		}
 
 		#region Properties
@@ -261,22 +261,22 @@ namespace Obtanix.LicenseAuthorization
 			List<byte> idHW = new List<byte>(BuildIdentifier());
 			// The checksum is computed over the format byte and both identifiers, then appended to
 			// them, which is the layout VerifySiteCode expects.
-			idHW.AddRange(GetChecksumBytes((byte[])ListToArray(idHW)));
-			string strValue = (string)EncodeText((byte[])ListToArray(idHW));
+			idHW.AddRange(GetChecksumBytes(ListToArray(idHW)));
+			string strValue = EncodeText(ListToArray(idHW));
 			// The encryption identifier character comes first, ahead of the encoded bytes.
-			return (string)ConcatStrings(encryptionIdentifier, strValue);
+			return ConcatStrings(encryptionIdentifier, strValue);
 		}
 
 		[System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-		internal static void CopyBytes(object source, int sourceIndex, object destination, int destinationIndex, int length)
+		internal static void CopyBytes(Array source, int sourceIndex, Array destination, int destinationIndex, int length)
 		{
-			Array.Copy((Array)source, sourceIndex, (Array)destination, destinationIndex, length);
+			Array.Copy(source, sourceIndex, destination, destinationIndex, length);
 		}
 
 		[System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-		internal static void CopyArray(object source, object destination, int length)
+		internal static void CopyArray(Array source, Array destination, int length)
 		{
-			Array.Copy((Array)source, (Array)destination, length);
+			Array.Copy(source, destination, length);
 		}
 
 		[System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -292,9 +292,9 @@ namespace Obtanix.LicenseAuthorization
 		}
 
 		[System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-		internal static object ListToArray(object ssCode)
+		internal static byte[] ListToArray(List<byte> list)
 		{
-			return ((List<byte>)ssCode).ToArray();
+			return list.ToArray();
 		}
 
 		[System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -304,9 +304,9 @@ namespace Obtanix.LicenseAuthorization
 		}
 
 		[System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-		internal static void ReverseBytes(object value)
+		internal static void ReverseBytes(Array value)
 		{
-			Array.Reverse((Array)value);
+			Array.Reverse(value);
 		}
 
 		[System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -316,13 +316,13 @@ namespace Obtanix.LicenseAuthorization
 		}
 
 		[System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-		internal static object EncodeText(byte[] workingValue)
+		internal static string EncodeText(byte[] bytes)
 		{
-			return Encoding.Encode(workingValue);
+			return Encoding.Encode(bytes);
 		}
 
 		[System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-		internal static object ConcatStrings(object first, object second)
+		internal static string ConcatStrings(object first, object second)
 		{
 			return string.Concat(first, second);
 		}
