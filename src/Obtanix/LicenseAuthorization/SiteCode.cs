@@ -104,16 +104,16 @@ namespace Obtanix.LicenseAuthorization
 		}
 
 		[System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-		private static bool arraysEqual(byte[] ssCode, byte[] other)
+		private static bool arraysEqual(byte[] first, byte[] second)
 		{
 			// Arrays of different lengths are never equal, and two empty arrays are equal.
-			if (ssCode.Length != other.Length)
+			if (first.Length != second.Length)
 			{
 				return false;
 			}
-			for (int i = 0; i < ssCode.Length; i++)
+			for (int i = 0; i < first.Length; i++)
 			{
-				if (ssCode[i] != other[i])
+				if (first[i] != second[i])
 				{
 					return false;
 				}
@@ -184,26 +184,26 @@ namespace Obtanix.LicenseAuthorization
 		{
 			// The sum is kept in 32 bits and cut to its low 16 bits below, so overflow wraps. For
 			// example, bytes 01 02 03 04 give 0x0102 + 0x0304 = 0x0406, returned as 04 06.
-			UInt32 working = 0;
+			UInt32 sum = 0;
 			// Bytes are read in pairs, so with an odd length the last byte is never added to the
 			// sum.
 			for (int i = 0; i < ssCode.Length - 1; i += 2)
 			{
 				// The first byte of each pair is the high byte, so the pairs are read as
 				// big-endian values.
-				UInt16 lower = ssCode[i];
-				lower <<= 8;
-				lower |= ssCode[i + 1];
-				working += lower;
+				UInt16 pair = ssCode[i];
+				pair <<= 8;
+				pair |= ssCode[i + 1];
+				sum += pair;
 			}
-			byte[] workingValue = UInt16ToBytes((UInt16)working);
+			byte[] checksum = UInt16ToBytes((UInt16)sum);
 			// BitConverter follows the machine's byte order, so on little-endian machines the
 			// bytes are swapped to put the high byte first.
 			if (BitConverter.IsLittleEndian)
 			{
-				ReverseBytes(workingValue);
+				ReverseBytes(checksum);
 			}
-			return workingValue;
+			return checksum;
 		}
 
 		/// <summary>
@@ -221,19 +221,18 @@ namespace Obtanix.LicenseAuthorization
 			{
 				return false;
 			}
-			SiteCode sourceValue = other as SiteCode;
-			char other1 = sourceValue.encryptionIdentifier;
-			if (!other1.Equals(encryptionIdentifier))
+			SiteCode otherSiteCode = other as SiteCode;
+			if (!otherSiteCode.encryptionIdentifier.Equals(encryptionIdentifier))
 			{
 				return false;
 			}
 			// Hardware identifiers are compared with their own Equals, and software identifiers
 			// are compared byte by byte.
-			if (!sourceValue.hardwareIdentifier.Equals(hardwareIdentifier))
+			if (!otherSiteCode.hardwareIdentifier.Equals(hardwareIdentifier))
 			{
 				return false;
 			}
-			return CompareBytes(sourceValue.softwareIdentifier, softwareIdentifier);
+			return CompareBytes(otherSiteCode.softwareIdentifier, softwareIdentifier);
 		}
 
 		/// <summary>
@@ -258,13 +257,13 @@ namespace Obtanix.LicenseAuthorization
 		[System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		public override string ToString()
 		{
-			List<byte> idHW = new List<byte>(BuildIdentifier());
+			List<byte> siteCodeBytes = new List<byte>(BuildIdentifier());
 			// The checksum is computed over the format byte and both identifiers, then appended to
 			// them, which is the layout VerifySiteCode expects.
-			idHW.AddRange(GetChecksumBytes(ListToArray(idHW)));
-			string strValue = EncodeText(ListToArray(idHW));
+			siteCodeBytes.AddRange(GetChecksumBytes(ListToArray(siteCodeBytes)));
+			string encoded = EncodeText(ListToArray(siteCodeBytes));
 			// The encryption identifier character comes first, ahead of the encoded bytes.
-			return ConcatStrings(encryptionIdentifier, strValue);
+			return ConcatStrings(encryptionIdentifier, encoded);
 		}
 
 		[System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -286,9 +285,9 @@ namespace Obtanix.LicenseAuthorization
 		}
 
 		[System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-		internal static bool CompareBytes(byte[] ssCode, byte[] other)
+		internal static bool CompareBytes(byte[] first, byte[] second)
 		{
-			return arraysEqual(ssCode, other);
+			return arraysEqual(first, second);
 		}
 
 		[System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
